@@ -696,9 +696,10 @@ namespace Briveto.Alvonor.Services
 
                         // The profile is fetched through raw SQL by district id instead of through
                         // Get, and the change is then written back with Update on the same entity
-                        // type.
+                        // type. The select has no key column, so the key is set from the district.
                         var sql = QueryKecamatanProfilByIdKecamatan();
                         var model2 = con.Query<TbKecamatanProfil>(sql, new { Data.IdKecamatan }).FirstOrDefault();
+                        model2.IdKecamatan = model.IdKecamatan;
                         model2.Alamat = Data.Alamat;
                         // Longitude goes into the property spelled Longitute, the same as on
                         // insert.
@@ -1005,12 +1006,12 @@ namespace Briveto.Alvonor.Services
                         model.IdPegawai = item.a.IdPegawai;
                         model.FullName = item.FirstName;
                         // Trim is called before the emptiness check, so a middle name made only of
-                        // spaces is treated as absent.
-                        if (!string.IsNullOrEmpty(item.MiddleName.Trim()))
+                        // spaces is treated as absent, and a missing one is skipped.
+                        if (!string.IsNullOrEmpty(item.MiddleName?.Trim()))
                         {
                             model.FullName += " " + item.MiddleName;
                         }
-                        if (!string.IsNullOrEmpty(item.LastName.Trim()))
+                        if (!string.IsNullOrEmpty(item.LastName?.Trim()))
                         {
                             model.FullName += " " + item.LastName;
                         }
@@ -1103,7 +1104,7 @@ namespace Briveto.Alvonor.Services
                     data.Address = item.b.Address;
                     data.PhoneNumber = item.b.PhoneNumber;
                     data.MobileNumber = item.b.MobileNumber;
-                    data.FileImage = item.b.FirstName;
+                    data.FileImage = item.b.FileImage;
                     data.IdJabatan = item.a.IdJabatan;
                     data.IdKecamatan = item.a.IdKecamatan;
                     data.OfficeAddress = item.c.Alamat;

@@ -423,6 +423,7 @@ namespace Briveto.Alvonor.Services
                         // The header is inserted first because its generated key is needed by
                         // every detail row below.
                         var IdMonev = connection.Insert(monev, transaction);
+                        oJawaban.IdMonev = IdMonev.Value;
                         foreach (var variabel in variabelData.GroupBy(a => new { a.a.IdVariabel, a.a.Nama }).Select(g => g.First()).ToList().OrderBy(a => a.a.IdVariabel))
                         {
                             //tambah detil
@@ -557,6 +558,7 @@ namespace Briveto.Alvonor.Services
                                 md.UpdatedDate = commonService.GetCurrdate();
                                 connection.Update(md, transaction);
                             }
+                            idMonevDetil = x.IdMonevDetil;
                         }
                         parMonev.UpdatedBy = IdUser;
                         parMonev.UpdatedDate = commonService.GetCurrdate();
