@@ -175,12 +175,13 @@ namespace Briveto.Alvonor.Models.Mnv
         public List<JawabanPertanyaanModel> Pertanyaans { get; set; }
     }
 
-    public class JawabanPertanyaanModel
+    /// <summary>
+    /// One answer's fields, as read back and as saved.
+    /// </summary>
+    public abstract class JawabanModel
     {
         public int IdJawaban { get; set; }
         public int IdMonevDetil { get; set; }
-        public int IdPertanyaan { get; set; }
-        public string Pertanyaan { get; set; }
         public int? Ketersediaan { get; set; }
         public double? BobotKetersediaan { get; set; }
         public int? Kecukupan { get; set; }
@@ -190,27 +191,22 @@ namespace Briveto.Alvonor.Models.Mnv
         public int? Kebutuhan { get; set; }
         public int? Keterisian { get; set; }
         public int? Jumlah { get; set; }
+    }
+
+    public class JawabanPertanyaanModel : JawabanModel
+    {
+        public int IdPertanyaan { get; set; }
+        public string Pertanyaan { get; set; }
         public double? BobotNilai { get; set; }
         public int? JumlahBobotNilai { get; set; }
         public int IdJenisLokpri { get; set; }
         public string JenisLokpri { get; set; }
     }
 
-    public class EditJawabanModel
+    public class EditJawabanModel : JawabanModel
     {
         public int IdMonev { get; set; }
-        public int IdMonevDetil { get; set; }
-        public int IdJawaban { get; set; }
         public int Type { get; set; }
-        public int? Ketersediaan { get; set; }
-        public double? BobotKetersediaan { get; set; }
-        public int? Kecukupan { get; set; }
-        public double? BobotKecukupan { get; set; }
-        public int? Kondisi { get; set; }
-        public double? BobotKondisi { get; set; }
-        public int? Kebutuhan { get; set; }
-        public int? Keterisian { get; set; }
-        public int? Jumlah { get; set; }
         public double? BobotDefault { get; set; }
     }
     #endregion

@@ -40,7 +40,8 @@ namespace Briveto.Alvonor.Tests
             Assert.Equal("1,3", Sql<string>($"select status || ',' || created_by from mnv.{Table}"));
 
             Assert.Equal("", Edit(4, new BobotModel { Id = bobot.Id, Nama = "Sebagian", Bobot = 50 }));
-            Assert.Equal(("Sebagian", 50.0), (Get(bobot.Id, out message).Nama, Get(bobot.Id, out message).Bobot));
+            bobot = Get(bobot.Id, out message);
+            Assert.Equal(("Sebagian", 50.0), (bobot.Nama, bobot.Bobot));
             Assert.Equal("3,4,true", Sql<string>($"select created_by || ',' || updated_by || ',' || (updated_date >= created_date) from mnv.{Table}"));
 
             Assert.Equal("", Delete(4, bobot.Id));
@@ -87,7 +88,8 @@ namespace Briveto.Alvonor.Tests
             var edit = master.GetVariabel(variabel.IdVariabel, out message);
             (edit.IdJenisVariabel, edit.Nama, edit.Presentase) = (2, "Prasarana", 100);
             Assert.Equal("", master.EditVariabel(5, edit));
-            Assert.Equal(("Prasarana", "Proses", 100), (master.GetVariabels(out message)[0].Nama, master.GetVariabels(out message)[0].JenisVariabel, master.GetVariabel(1, out message).Presentase));
+            variabel = master.GetVariabels(out message)[0];
+            Assert.Equal(("Prasarana", "Proses", 100), (variabel.Nama, variabel.JenisVariabel, variabel.Presentase));
             Assert.Equal("1,5", Sql<string>("select created_by || ',' || updated_by from mnv.tb_variabel where created_date <= updated_date"));
 
             Assert.NotEqual("", master.DeleteVariabel(5, 1));
@@ -106,7 +108,8 @@ namespace Briveto.Alvonor.Tests
             var edit = master.GetIndikator(2, out message);
             (edit.Nama, edit.Type) = ("Jumlah pegawai", 3);
             Assert.Equal("", master.EditIndikator(5, edit));
-            Assert.Equal(("Jumlah pegawai", 3, 1), (master.GetIndikator(2, out message).Nama, master.GetIndikator(2, out message).Type, master.GetIndikator(2, out message).IdVariabel));
+            edit = master.GetIndikator(2, out message);
+            Assert.Equal(("Jumlah pegawai", 3, 1), (edit.Nama, edit.Type, edit.IdVariabel));
 
             Assert.Equal("", master.DeleteIndikator(5, 2));
             Assert.Single(master.GetIndikators(out message));
@@ -126,7 +129,8 @@ namespace Briveto.Alvonor.Tests
             Assert.Equal(("Kantor layak?", "Pesisir", null), (pertanyaan.Pertanyaan, pertanyaan.JenisLokpri, pertanyaan.BobotDefault));
 
             Assert.Equal("", master.DeletePertanyaan(5, 1));
-            Assert.Equal("data tidak ada", master.GetPertanyaan(1, out message) == null ? message : "");
+            Assert.Null(master.GetPertanyaan(1, out message));
+            Assert.Equal("data tidak ada", message);
         }
 
         [Fact]
