@@ -276,8 +276,9 @@ namespace Briveto.Alvonor.Services
                         };
                         // The geometry is replaced by the parsed st_asgeojson text, so the
                         // placeholder set above never reaches the output. The feature takes
-                        // whatever geometry type the database holds.
-                        gJsonFeature.geometry = JsonConvert.DeserializeObject<PointGeometryModel>(x.GJson);
+                        // whatever geometry type the database holds, and none (null) for a
+                        // sub-district without coordinates.
+                        gJsonFeature.geometry = x.GJson == null ? null : JsonConvert.DeserializeObject<PointGeometryModel>(x.GJson);
                         oData.Map.GJson.features.Add(gJsonFeature);
                     }
 
@@ -509,8 +510,8 @@ namespace Briveto.Alvonor.Services
                     {
                         var parMonev = connection.Get<TbMonev>(Data[0].IdMonev);
                         int idMonevDetil = 0;
-                        // Items are processed in detail order so that changes of detail can be
-                        // detected while walking the list.
+                        // Items are processed in detail order so that each detail is stamped once,
+                        // when the walk reaches it.
                         foreach (var x in Data.OrderBy(x => x.IdMonevDetil))
                         {
                             var j = connection.Get<TbJawaban>(x.IdJawaban);
@@ -551,9 +552,9 @@ namespace Briveto.Alvonor.Services
                                     return "Type salah";
                             }
                             connection.Update(j, transaction);
-                            if (idMonevDetil != 0 && idMonevDetil != x.IdMonevDetil)
+                            if (x.IdMonevDetil != 0 && idMonevDetil != x.IdMonevDetil)
                             {
-                                var md = connection.Get<TbMonevDetil>(idMonevDetil);
+                                var md = connection.Get<TbMonevDetil>(x.IdMonevDetil);
                                 md.UpdatedBy = IdUser;
                                 md.UpdatedDate = commonService.GetCurrdate();
                                 connection.Update(md, transaction);

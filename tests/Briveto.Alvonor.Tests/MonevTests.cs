@@ -63,7 +63,7 @@ namespace Briveto.Alvonor.Tests
         }
 
         [Fact]
-        public void AddJawaban_SavesEachType_AndStampsHeaderAndTheDetilsItMovesOnFrom()
+        public void AddJawaban_SavesEachType_AndStampsHeaderAndEachDetil()
         {
             var monev = AddMonev();
             var data = Pertanyaans(monev).Select(a => new EditJawabanModel { IdMonev = monev.IdMonev, IdMonevDetil = a.IdMonevDetil, IdJawaban = a.IdJawaban }).ToList();
@@ -83,7 +83,7 @@ namespace Briveto.Alvonor.Tests
             Assert.Equal((4, 2.7, 8), (saved[2].Jumlah, saved[2].BobotNilai, saved[2].JumlahBobotNilai));
             Assert.Equal((1, 2.0), (saved[3].Ketersediaan, saved[3].BobotKetersediaan));
             Assert.Equal(8, Sql<int>("select updated_by from mnv.tb_monev"));
-            Assert.Equal("8,", Sql<string>("select string_agg(coalesce(updated_by::text, ''), ',' order by id_monev_detil) from mnv.tb_monev_detil"));
+            Assert.Equal("8,8", Sql<string>("select string_agg(coalesce(updated_by::text, ''), ',' order by id_monev_detil) from mnv.tb_monev_detil"));
         }
 
         private JsonNode Dashboard(int Tahun)
@@ -116,6 +116,10 @@ namespace Briveto.Alvonor.Tests
             Assert.Equal("[96.2,2.2]", features[1]["geometry"]["coordinates"].ToJsonString());
 
             Assert.Equal("0,2", Values(Dashboard(DateTime.Now.Year - 1)["graphInput"], "jmlInput", "jmlBlmInput"));
+
+            // A sub-district saved without coordinates is on the map with no geometry.
+            Assert.Equal("", Post(W + "AddKecamatan?IdKabupaten=1&Kode=K3&Nama=Kec3"));
+            Assert.Null(Dashboard(DateTime.Now.Year)["map"]["gJson"]["features"][2]["geometry"]);
         }
 
         [Fact]
