@@ -955,7 +955,7 @@ namespace Briveto.Alvonor.Services
         /// "any value". For example, (5, null) gives every staff member assigned to district 5,
         /// whatever their position.
         /// </summary>
-        private List<PegawaiListModel> GetPegawais(int? IdKecamatan, int? IdJabaran, out string oMessage)
+        private List<PegawaiListModel> GetPegawais(int? IdKecamatan, int? IdJabatan, out string oMessage)
         {
             oMessage = string.Empty;
             List<PegawaiListModel> data = new List<PegawaiListModel>();
@@ -973,7 +973,7 @@ namespace Briveto.Alvonor.Services
                                  join f in con.GetList<TbKabupaten>() on e.IdKabupaten equals f.IdKabupaten
                                  join g in con.GetList<TbProvinsi>() on f.IdProvinsi equals g.IdProvinsi
                                  where a.IdKecamatan == (IdKecamatan ?? a.IdKecamatan)
-                                  && a.IdJabatan == (IdJabaran ?? a.IdJabatan)
+                                  && a.IdJabatan == (IdJabatan ?? a.IdJabatan)
                                  select new
                                  {
                                      // The whole assignment row is carried along, so its ids are
