@@ -618,14 +618,12 @@ namespace Briveto.Alvonor.Services
                         // having a value.
                         int? IdKecamatan = con.Insert<TbKecamatan>(model);
 
-                        // The profile property is spelled Longitute. The longitude value is
-                        // written into that property under that name.
                         TbKecamatanProfil model2 = new TbKecamatanProfil
                         {
                             Alamat = Alamat,
                             IdKecamatan = IdKecamatan.Value,
                             Latitude = Latitude,
-                            Longitute = Longitude
+                            Longitude = Longitude
                         };
                         // Both inserts share one transaction, so if the profile insert fails, the
                         // district insert is rolled back with it and no district is left without a
@@ -701,9 +699,7 @@ namespace Briveto.Alvonor.Services
                         var model2 = con.Query<TbKecamatanProfil>(sql, new { Data.IdKecamatan }).FirstOrDefault();
                         model2.IdKecamatan = model.IdKecamatan;
                         model2.Alamat = Data.Alamat;
-                        // Longitude goes into the property spelled Longitute, the same as on
-                        // insert.
-                        model2.Longitute = Data.Longitude;
+                        model2.Longitude = Data.Longitude;
                         model2.Latitude = Data.Latitude;
                         con.Update<TbKecamatanProfil>(model2);
 

@@ -12,7 +12,7 @@ namespace Briveto.Alvonor.Entities.Org
     {
         [Key, Column("id_kecamatan")] public int IdKecamatan { get; set; }
         [Column("alamat")] public string Alamat { get; set; }
-        [Column("longitude")] public double? Longitute { get; set; }
+        [Column("longitude")] public double? Longitude { get; set; }
         [Column("latitude")] public double? Latitude { get; set; }
     }
 
