@@ -96,10 +96,8 @@ namespace Briveto.Alvonor.Services
             }
             // Decimal commas are swapped for dots because the coordinates are written into
             // JavaScript, where a comma would split one number into two arguments.
-            string actionScript = string.Format(@"<a className= 'btn btn-outline-info' href ='javascript:void(0)' onClick ='zoomTo({0},{1},map,{2})'> {3} </a>"
+            return string.Format(@"<a className= 'btn btn-outline-info' href ='javascript:void(0)' onClick ='zoomTo({0},{1},map,{2})'> {3} </a>"
                 , Lon.ToString().Replace(",", "."), Lat.ToString().Replace(",", "."), GeomTypeZoom, FieldName);
-
-            return actionScript;
         }
         #endregion
 
@@ -111,8 +109,7 @@ namespace Briveto.Alvonor.Services
         /// </summary>
         public string GetMonevSpasial(int Tahun, out DashboardMonevModel oData)
         {
-            var monevTable = typeof(MonevSpasialTableListModel);
-            DashboardMonevModel dataD = new DashboardMonevModel()
+            oData = new DashboardMonevModel()
             {
                 GraphInput = new Graph1Model()
                 {
@@ -133,7 +130,7 @@ namespace Briveto.Alvonor.Services
                 },
                 DataTable = new MonevSpasialTableModel()
                 {
-                    ListColumn = this.SetTableColumn(monevTable),
+                    ListColumn = this.SetTableColumn(typeof(MonevSpasialTableListModel)),
                     ListData = new List<MonevSpasialTableListModel>()
                 },
                 Map = new MonevSpasialMapModel()
@@ -152,7 +149,6 @@ namespace Briveto.Alvonor.Services
                     }
                 }
             };
-            oData = dataD;
             try
             {
                 string str = "";
